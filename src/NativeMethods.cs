@@ -21,6 +21,10 @@ internal static class NativeMethods
 	/// as a large unsigned value.
 	/// </summary>
 	public static IntPtr CallNextHook(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam) => NativeMethods.User32Imports.SendMessage(hWnd, (uint)msg, wParam, lParam);
+	/// <summary>
+	/// Hands kernel32 the raw handle: a SafeHandle can't be marshalled while it is being released.
+	/// </summary>
+	public static bool CloseHandle(NativeHandle handle) => NativeMethods.Kernel32Imports.CloseHandle(handle.DangerousGetHandle());
 
 	internal static class User32Imports
 	{
@@ -45,5 +49,11 @@ internal static class NativeMethods
 	
 		[DllImport("user32.dll", SetLastError = true)]
 		public static extern IntPtr CallNextHookEx(IntPtr hhk, int nCode, IntPtr wParam, IntPtr lParam);
+	}
+
+	internal static class Kernel32Imports
+	{
+		[DllImport("kernel32.dll", SetLastError = true)]
+		public static extern bool CloseHandle(IntPtr hObject);
 	}
 }

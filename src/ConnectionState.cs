@@ -1,0 +1,4 @@
+internal enum ConnectionState
+{
+    Unknown, None, Connecting, Disconnecting, Header, Discard, Data, Error
+}
