@@ -12,13 +12,13 @@ internal static class NativeLibraries
         /// <summary>
         /// Returns a pointer to the last dynamic-linker error text, or zero if none.
         /// </summary>
-        [DllImport("libdl", EntryPoint = "dlerror", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("libdl.so.2", EntryPoint = "dlerror", CallingConvention = CallingConvention.Cdecl)]
         public static extern nint Dlerror();
 
         /// <summary>
         /// Returns a handle, or zero on failure; then read Dlerror.
         /// </summary>
-        [DllImport("libdl", EntryPoint = "dlopen", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("libdl.so.2", EntryPoint = "dlopen", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         public static extern nint Dlopen(string name, int flags);
     }
 }

@@ -11,10 +11,15 @@ using System.Security;
 internal static class NativeMethods
 {
 	/// <summary>
-	/// The window rectangle is written straight into the caller's Rectangle, which must be passed
-	/// by ref.
+	/// GetWindowRect writes a RECT (left, top, right, bottom) into the caller's Rectangle, which
+	/// must be passed by ref; it is turned into the window's bounds before it is handed back.
 	/// </summary>
-	public static bool GetWindowBounds(IntPtr hWnd, ref Rectangle lpRect) => NativeMethods.User32Imports.GetWindowRect(hWnd, ref lpRect);
+	public static bool GetWindowBounds(IntPtr hWnd, ref Rectangle lpRect)
+	{
+		if (!NativeMethods.User32Imports.GetWindowRect(hWnd, ref lpRect)) return false;
+		lpRect = Rectangle.FromLTRB(lpRect.X, lpRect.Y, lpRect.Width, lpRect.Height);
+		return true;
+	}
 	public static bool MoveWindowBounds(IntPtr hWnd, Rectangle bounds, bool repaint) => NativeMethods.User32Imports.MoveWindow(hWnd, bounds.X, bounds.Y, bounds.Width, bounds.Height, repaint);
 	/// <summary>
 	/// This forwards through SendMessage with the message cast to uint, so a negative msg arrives

@@ -33,7 +33,6 @@ internal sealed class NullSignatureInfo : LicenseBase {
 	[SecurityCritical] public NativeHandle(IntPtr handle, bool ownsHandle) : base(ownsHandle) { SetHandle(handle); }
 
 	[SecurityCritical] protected override bool ReleaseHandle() {
-		// Returns true for an already closed handle so release never reports a failure twice.
-		if (IsClosed) return true; else return NativeMethods.CloseHandle(this);
+		return NativeMethods.CloseHandle(this);
 	}
 }
