@@ -95,18 +95,20 @@ int32_t MessageBoxW(void *hwnd, const uint16_t *text, const uint16_t *caption, u
 
 int32_t SHGetKnownFolderPath(const GUID *id, uint32_t flags, void *token, uint16_t **path)
 {
-	const char *home = getenv("HOME");
+	const char *home = getenv("HOME"), *suffix;
 	char buffer[4096];
 	*path = NULL;
 	if (memcmp(id, &profile_folder, sizeof(GUID)) == 0)
-		snprintf(buffer, sizeof buffer, "%s", home ? home : "");
+		suffix = "";
 	else if (memcmp(id, &documents_folder, sizeof(GUID)) == 0)
-		snprintf(buffer, sizeof buffer, "%s/Documents", home ? home : "");
+		suffix = "/Documents";
 	else
 		return E_INVALIDARG;
-	if (home == NULL || (*path = (uint16_t *)convert("UTF-16LE", "UTF-8", buffer, strlen(buffer))) == NULL)
+	if (home == NULL)
 		return E_FAIL;
-	return 0;
+	snprintf(buffer, sizeof buffer, "%s%s", home, suffix);
+	*path = (uint16_t *)convert("UTF-16LE", "UTF-8", buffer, strlen(buffer));
+	return *path != NULL ? 0 : E_FAIL;
 }
 
 int32_t CloseHandle(void *handle)
