@@ -29,11 +29,11 @@ internal abstract class AppLicenseBase : ConsoleApplication
 
     public override string ResolveExecutablePath()
     {
-        // Uses the locator's CodeBase only when the base path comes back null. Path.GetFullPath
-        // throws if CodeBase is null or invalid.
+        // Uses the locator's CodeBase only when the base path comes back null. CodeBase is a file
+        // URI, so its local path is taken first; new Uri throws if CodeBase is null or invalid.
         string path = StringUtil.ael(base.ResolveExecutablePath());
         if (path == null && assemblyLocator != null)
-            path = Path.GetFullPath(assemblyLocator.aga().CodeBase);
+            path = Path.GetFullPath(new System.Uri(assemblyLocator.aga().CodeBase).LocalPath);
         return path;
     }
 
