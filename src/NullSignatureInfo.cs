@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Diagnostics;
-using System.Security;
-using System.Threading;
-using Microsoft.Win32.SafeHandles;
 
 internal sealed class ReadOnlyRecordList : ReadOnlyCollection<LicenseBase> {
 	public ReadOnlyRecordList(IList<LicenseBase> list) : base(list) { }
@@ -24,15 +20,4 @@ internal sealed class NullSignatureInfo : LicenseBase {
 	public override LicenseFlags GetStatusFlags() => base.GetStatusFlags() | LicenseFlags.SignatureInvalid;
 	public override IEnumerable<byte[]> GetKeyBlocks() => Array.Empty<byte[]>();
 	public override bool IsMachineCodeValid() => false;
-}
-
-[SecurityCritical] internal sealed class NativeHandle : SafeHandleZeroOrMinusOneIsInvalid {
-	[SecurityCritical] public NativeHandle() : base(true) { }
-	[SecurityCritical] public NativeHandle(IntPtr handle) : this(handle, true) { }
-
-	[SecurityCritical] public NativeHandle(IntPtr handle, bool ownsHandle) : base(ownsHandle) { SetHandle(handle); }
-
-	[SecurityCritical] protected override bool ReleaseHandle() {
-		return NativeMethods.CloseHandle(this);
-	}
 }
