@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-internal static partial class Win322
+internal static partial class Win32
 {
     internal static partial class User32
     {
