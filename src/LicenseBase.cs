@@ -268,7 +268,7 @@ internal abstract class LicenseBase
     public virtual bool AllowsValidation() => true;
     public virtual int GetLicenseVersion() => 1;
     internal virtual LicenseType GetLicenseType() => LicenseType.Standard;
-    internal virtual LicenseDefinition GetLicenseInfo() => LicenseDefinition.adq;
+    internal virtual LicenseDefinition GetLicenseInfo() => LicenseDefinition.Standard;
     protected object GetSyncLock() => syncLock;
     /// <summary>
     /// Throws InvalidOperationException when GetKeyBlocks yields no blocks.

@@ -6,7 +6,7 @@ internal sealed class LicenseDefinition
     /// <summary>
     /// The Standard type, the one LicenseBase reports.
     /// </summary>
-    public static readonly LicenseDefinition adq = new LicenseDefinition(LicenseType.Standard);
+    public static readonly LicenseDefinition Standard = new LicenseDefinition(LicenseType.Standard);
 
     private readonly LicenseType type;
 
