@@ -25,7 +25,7 @@ internal static class NativeMethods
 	/// This forwards through SendMessage with the message cast to uint, so a negative msg arrives
 	/// as a large unsigned value.
 	/// </summary>
-	public static IntPtr CallNextHook(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam) => NativeMethods.User32Imports.SendMessage(hWnd, (uint)msg, wParam, lParam);
+	public static IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam) => NativeMethods.User32Imports.SendMessage(hWnd, (uint)msg, wParam, lParam);
 	/// <summary>
 	/// Hands kernel32 the raw handle: a SafeHandle can't be marshalled while it is being released.
 	/// </summary>
