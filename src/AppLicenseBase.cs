@@ -33,7 +33,7 @@ internal abstract class AppLicenseBase : ConsoleApplication
         // URI, so its local path is taken first; new Uri throws if CodeBase is null or invalid.
         string path = StringUtil.ael(base.ResolveExecutablePath());
         if (path == null && assemblyLocator != null)
-            path = Path.GetFullPath(new System.Uri(assemblyLocator.aga().CodeBase).LocalPath);
+            path = Path.GetFullPath(new System.Uri(assemblyLocator.GetAssembly().CodeBase).LocalPath);
         return path;
     }
 
@@ -41,13 +41,13 @@ internal abstract class AppLicenseBase : ConsoleApplication
     /// Falls back to the base name when there is no locator or it yields null.
     /// </summary>
     public override string GetName()
-        => assemblyLocator?.age() ?? base.GetName();
+        => assemblyLocator?.GetName() ?? base.GetName();
 
     public virtual ConfigSection GetLicense() => licenseSection;
 
     public override string GetDescriptionText()
-        => assemblyLocator.agn() ?? base.GetDescriptionText();
+        => assemblyLocator.GetDescription() ?? base.GetDescriptionText();
 
     public override System.Version GetAssemblyVersion()
-        => assemblyLocator?.agk() ?? base.GetAssemblyVersion();
+        => assemblyLocator?.GetVersion() ?? base.GetAssemblyVersion();
 }
