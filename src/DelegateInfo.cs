@@ -13,7 +13,7 @@ internal static class DelegateInfo
         MethodInfo invokeMethod = typeof(TDelegate).GetMethod(LiteralTable.md(-1359457332));
         ParameterInfo[] parameters = invokeMethod.GetParameters();
         // Yields the declared parameter types in declaration order, without the return type.
-        return from p in (IEnumerable<ParameterInfo>)parameters
+        return from p in parameters
                let type = p.ParameterType
                select type;
     }

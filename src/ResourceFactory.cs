@@ -13,11 +13,9 @@ internal static class ResourceFactory
             throw new ArgumentException("ene sternnull nene");
         }
         resourceLocation = resourceLocation ?? DefaultResourceLocation.GetName();
-        String empty = String.Empty;
-        empty = typeof(T).FullName;
         // The base name is the full type name, and the resource set is looked up in T's own
         // assembly.
-        return new ResourceManager(empty, typeof(T).Assembly);
+        return new ResourceManager(typeof(T).FullName, typeof(T).Assembly);
     }
 
 	public static ResourceManager LoadNamedResourceManager<T>(String resourceLocation, String currentLocale) where T : class
@@ -32,10 +30,9 @@ internal static class ResourceFactory
             throw new ArgumentException("ene sternnull nene");
         }
         resourceLocation = resourceLocation ?? DefaultResourceLocation.GetName();
-        String empty = String.Empty;
         // The base name is location, locale and short type name joined by dots, for example
         // "Res.de.MyType".
-        empty = resourceLocation + "." + currentLocale + "." + typeof(T).Name;
-        return new ResourceManager(empty, typeof(T).Assembly);
+        String baseName = resourceLocation + "." + currentLocale + "." + typeof(T).Name;
+        return new ResourceManager(baseName, typeof(T).Assembly);
     }
 }
