@@ -119,19 +119,19 @@ internal sealed class AppInfo
     /// </summary>
     public static AppInfo FromEntryAssembly()
     {
-        AppInfo structure = new AppInfo();
+        AppInfo info = new AppInfo();
         Assembly entryAssembly = Assembly.GetEntryAssembly();
         AssemblyProductAttribute assemblyProductAttribute = entryAssembly.GetCustomAttribute<AssemblyProductAttribute>();
         // With no product attribute, the current value is kept, which is still null on a new
         // instance.
-        structure.SetProductName(assemblyProductAttribute?.Product ?? structure.GetProductName());
-        AssemblyFileVersionAttribute customAttribute = entryAssembly.GetCustomAttribute<AssemblyFileVersionAttribute>();
+        info.SetProductName(assemblyProductAttribute?.Product ?? info.GetProductName());
+        AssemblyFileVersionAttribute fileVersionAttribute = entryAssembly.GetCustomAttribute<AssemblyFileVersionAttribute>();
         // The version is set only for a non-empty file version string. A string that Version
         // cannot parse, such as "1.x", throws here and no AppInfo is returned.
-        if (customAttribute != null && !String.IsNullOrEmpty(customAttribute.Version))
+        if (fileVersionAttribute != null && !String.IsNullOrEmpty(fileVersionAttribute.Version))
         {
-            structure.SetVersion(new Version(customAttribute.Version));
+            info.SetVersion(new Version(fileVersionAttribute.Version));
         }
-        return structure;
+        return info;
     }
 }
