@@ -21,109 +21,109 @@ internal sealed class FrameReader
         _offset = 0;
     }
 
-    public void AddFrameReceived(EventHandler<FrameEventArgs> e)
+    public void AddFrameReceived(EventHandler<FrameEventArgs> handler)
     {
         // Lock-free subscribe: the combined delegate is swapped in only if no other thread has
         // changed the field meanwhile, and otherwise the loop retries with the newer value.
-        EventHandler<FrameEventArgs> _current = _frameReceived;
-        EventHandler<FrameEventArgs> _comparand;
+        EventHandler<FrameEventArgs> current = _frameReceived;
+        EventHandler<FrameEventArgs> comparand;
         do
         {
-            _comparand = _current;
-            EventHandler<FrameEventArgs> _new = (EventHandler<FrameEventArgs>)Delegate.Combine(_comparand, e);
-            _current = System.Threading.Interlocked.CompareExchange(ref _frameReceived, _new, _comparand);
-        } while (_current != _comparand);
+            comparand = current;
+            EventHandler<FrameEventArgs> updated = (EventHandler<FrameEventArgs>)Delegate.Combine(comparand, handler);
+            current = System.Threading.Interlocked.CompareExchange(ref _frameReceived, updated, comparand);
+        } while (current != comparand);
     }
 
-    public void RemoveFrameReceived(EventHandler<FrameEventArgs> e)
+    public void RemoveFrameReceived(EventHandler<FrameEventArgs> handler)
     {
-        EventHandler<FrameEventArgs> _current = _frameReceived;
-        EventHandler<FrameEventArgs> _comparand;
+        EventHandler<FrameEventArgs> current = _frameReceived;
+        EventHandler<FrameEventArgs> comparand;
         do
         {
-            _comparand = _current;
-            EventHandler<FrameEventArgs> _new = (EventHandler<FrameEventArgs>)Delegate.Remove(_comparand, e);
-            _current = System.Threading.Interlocked.CompareExchange(ref _frameReceived, _new, _comparand);
-        } while (_current != _comparand);
+            comparand = current;
+            EventHandler<FrameEventArgs> updated = (EventHandler<FrameEventArgs>)Delegate.Remove(comparand, handler);
+            current = System.Threading.Interlocked.CompareExchange(ref _frameReceived, updated, comparand);
+        } while (current != comparand);
     }
 
-    public void AddPayloadReceived(EventHandler<FrameEventArgs> e)
+    public void AddPayloadReceived(EventHandler<FrameEventArgs> handler)
     {
-        EventHandler<FrameEventArgs> _current = _payloadReceived;
-        EventHandler<FrameEventArgs> _comparand;
+        EventHandler<FrameEventArgs> current = _payloadReceived;
+        EventHandler<FrameEventArgs> comparand;
         do
         {
-            _comparand = _current;
-            EventHandler<FrameEventArgs> _new = (EventHandler<FrameEventArgs>)Delegate.Combine(_comparand, e);
-            _current = System.Threading.Interlocked.CompareExchange(ref _payloadReceived, _new, _comparand);
-        } while (_current != _comparand);
+            comparand = current;
+            EventHandler<FrameEventArgs> updated = (EventHandler<FrameEventArgs>)Delegate.Combine(comparand, handler);
+            current = System.Threading.Interlocked.CompareExchange(ref _payloadReceived, updated, comparand);
+        } while (current != comparand);
     }
 
-    public void RemovePayloadReceived(EventHandler<FrameEventArgs> e)
+    public void RemovePayloadReceived(EventHandler<FrameEventArgs> handler)
     {
-        EventHandler<FrameEventArgs> _current = _payloadReceived;
-        EventHandler<FrameEventArgs> _comparand;
+        EventHandler<FrameEventArgs> current = _payloadReceived;
+        EventHandler<FrameEventArgs> comparand;
         do
         {
-            _comparand = _current;
-            EventHandler<FrameEventArgs> _new = (EventHandler<FrameEventArgs>)Delegate.Remove(_comparand, e);
-            _current = System.Threading.Interlocked.CompareExchange(ref _payloadReceived, _new, _comparand);
-        } while (_current != _comparand);
+            comparand = current;
+            EventHandler<FrameEventArgs> updated = (EventHandler<FrameEventArgs>)Delegate.Remove(comparand, handler);
+            current = System.Threading.Interlocked.CompareExchange(ref _payloadReceived, updated, comparand);
+        } while (current != comparand);
     }
 
-    public void AddHeaderReceived(EventHandler<FrameEventArgs> e)
+    public void AddHeaderReceived(EventHandler<FrameEventArgs> handler)
     {
-        EventHandler<FrameEventArgs> _current = _headerReceived;
-        EventHandler<FrameEventArgs> _comparand;
+        EventHandler<FrameEventArgs> current = _headerReceived;
+        EventHandler<FrameEventArgs> comparand;
         do
         {
-            _comparand = _current;
-            EventHandler<FrameEventArgs> _new = (EventHandler<FrameEventArgs>)Delegate.Combine(_comparand, e);
-            _current = System.Threading.Interlocked.CompareExchange(ref _headerReceived, _new, _comparand);
-        } while (_current != _comparand);
+            comparand = current;
+            EventHandler<FrameEventArgs> updated = (EventHandler<FrameEventArgs>)Delegate.Combine(comparand, handler);
+            current = System.Threading.Interlocked.CompareExchange(ref _headerReceived, updated, comparand);
+        } while (current != comparand);
     }
 
-    public void RemoveHeaderReceived(EventHandler<FrameEventArgs> e)
+    public void RemoveHeaderReceived(EventHandler<FrameEventArgs> handler)
     {
-        EventHandler<FrameEventArgs> _current = _headerReceived;
-        EventHandler<FrameEventArgs> _comparand;
+        EventHandler<FrameEventArgs> current = _headerReceived;
+        EventHandler<FrameEventArgs> comparand;
         do
         {
-            _comparand = _current;
-            EventHandler<FrameEventArgs> _new = (EventHandler<FrameEventArgs>)Delegate.Remove(_comparand, e);
-            _current = System.Threading.Interlocked.CompareExchange(ref _headerReceived, _new, _comparand);
-        } while (_current != _comparand);
+            comparand = current;
+            EventHandler<FrameEventArgs> updated = (EventHandler<FrameEventArgs>)Delegate.Remove(comparand, handler);
+            current = System.Threading.Interlocked.CompareExchange(ref _headerReceived, updated, comparand);
+        } while (current != comparand);
     }
 
-    public void AddErrorOccurred(EventHandler<FrameEventArgs> e)
+    public void AddErrorOccurred(EventHandler<FrameEventArgs> handler)
     {
-        EventHandler<FrameEventArgs> _current = _errorOccurred;
-        EventHandler<FrameEventArgs> _comparand;
+        EventHandler<FrameEventArgs> current = _errorOccurred;
+        EventHandler<FrameEventArgs> comparand;
         do
         {
-            _comparand = _current;
-            EventHandler<FrameEventArgs> _new = (EventHandler<FrameEventArgs>)Delegate.Combine(_comparand, e);
-            _current = System.Threading.Interlocked.CompareExchange(ref _errorOccurred, _new, _comparand);
-        } while (_current != _comparand);
+            comparand = current;
+            EventHandler<FrameEventArgs> updated = (EventHandler<FrameEventArgs>)Delegate.Combine(comparand, handler);
+            current = System.Threading.Interlocked.CompareExchange(ref _errorOccurred, updated, comparand);
+        } while (current != comparand);
     }
 
-    public void RemoveErrorOccurred(EventHandler<FrameEventArgs> e)
+    public void RemoveErrorOccurred(EventHandler<FrameEventArgs> handler)
     {
-        EventHandler<FrameEventArgs> _current = _errorOccurred;
-        EventHandler<FrameEventArgs> _comparand;
+        EventHandler<FrameEventArgs> current = _errorOccurred;
+        EventHandler<FrameEventArgs> comparand;
         do
         {
-            _comparand = _current;
-            EventHandler<FrameEventArgs> _new = (EventHandler<FrameEventArgs>)Delegate.Remove(_comparand, e);
-            _current = System.Threading.Interlocked.CompareExchange(ref _errorOccurred, _new, _comparand);
-        } while (_current != _comparand);
+            comparand = current;
+            EventHandler<FrameEventArgs> updated = (EventHandler<FrameEventArgs>)Delegate.Remove(comparand, handler);
+            current = System.Threading.Interlocked.CompareExchange(ref _errorOccurred, updated, comparand);
+        } while (current != comparand);
     }
 
     public Boolean IsBusy() { return this._isBusy; }
-    public void IsBusy(Boolean e) { this._isBusy = e; }
+    public void IsBusy(Boolean value) { this._isBusy = value; }
 
     public FrameBuffers CurrentFrame() { return this._currentFrame; }
-    public void CurrentFrame(FrameBuffers e) { this._currentFrame = e; }
+    public void CurrentFrame(FrameBuffers value) { this._currentFrame = value; }
     public Int32 Offset() { return this._offset; }
     /// <summary>
     /// Body length from the prefix: bytes 2 and 3 form a big-endian total, minus the header and
