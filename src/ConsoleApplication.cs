@@ -82,16 +82,10 @@ internal abstract class ConsoleApplication {
 
 	public T GetSetting<T>(string key) {
 		object value;
-		T result = default;
 		if (settings.TryGetValue(key, out value)) {
-			bool found;
 			// A stored value of another type yields default(T) rather than throwing, the same
 			// result as a missing key; a stored null also gives default(T).
-			if (value is T) {
-				result = (T) value;
-				found = true;
-			} else found = false;
-			if (found) return result;
+			if (value is T) return (T) value;
 		}
 		return default(T);
 	}
